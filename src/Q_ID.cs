@@ -27,13 +27,13 @@ public class Q_ID : MonoBehaviour
 				Q_Right = GameObject.Find (""+id_Row+"_"+(id_Col+1));
 				Q_Down = GameObject.Find (""+(id_Row+1)+"_"+id_Col);
 			}
-			if (id_Row > 0 && id_Row < GridSize-1)
+			if (id_Col > 0 && id_Col < GridSize-1)
 			{
 				Q_Right = GameObject.Find (""+id_Row+"_"+(id_Col+1));
 				Q_Down = GameObject.Find (""+(id_Row+1)+"_"+id_Col);
 				Q_Left = GameObject.Find (""+id_Row+"_"+(id_Col-1));
 			}
-			if (id_Row == GridSize-1)
+			if (id_Col == GridSize-1)
 			{
 				Q_Down = GameObject.Find (""+(id_Row+1)+"_"+id_Col);
 				Q_Left = GameObject.Find (""+id_Row+"_"+(id_Col-1));
@@ -47,14 +47,14 @@ public class Q_ID : MonoBehaviour
 				Q_Right = GameObject.Find (""+id_Row+"_"+(id_Col+1));
 				Q_Down = GameObject.Find (""+(id_Row+1)+"_"+id_Col);
 			}
-			if (id_Row > 0 && id_Row < GridSize-1)
+			if (id_Col > 0 && id_Col < GridSize-1)
 			{
 				Q_Up = GameObject.Find (""+(id_Row-1)+"_"+id_Col);
 				Q_Right = GameObject.Find (""+id_Row+"_"+(id_Col+1));
 				Q_Down = GameObject.Find (""+(id_Row+1)+"_"+id_Col);
 				Q_Left = GameObject.Find (""+id_Row+"_"+(id_Col-1));
 			}
-			if (id_Row == GridSize-1)
+			if (id_Col == GridSize-1)
 			{
 				Q_Up = GameObject.Find (""+(id_Row-1)+"_"+id_Col);
 				Q_Down = GameObject.Find (""+(id_Row+1)+"_"+id_Col);
@@ -68,13 +68,13 @@ public class Q_ID : MonoBehaviour
 				Q_Up = GameObject.Find (""+(id_Row-1)+"_"+id_Col);
 				Q_Right = GameObject.Find (""+id_Row+"_"+(id_Col+1));
 			}
-			if (id_Row > 0 && id_Row < GridSize-1)
+			if (id_Col > 0 && id_Col < GridSize-1)
 			{
 				Q_Up = GameObject.Find (""+(id_Row-1)+"_"+id_Col);
 				Q_Right = GameObject.Find (""+id_Row+"_"+(id_Col+1));
 				Q_Left = GameObject.Find (""+id_Row+"_"+(id_Col-1));
 			}
-			if (id_Row == GridSize-1)
+			if (id_Col == GridSize-1)
 			{
 				Q_Up = GameObject.Find (""+(id_Row-1)+"_"+id_Col);
 				Q_Left = GameObject.Find (""+id_Row+"_"+(id_Col-1));

@@ -133,4 +133,23 @@ public class GameTests
 		GameObject piece = Assert.Single(game.MarksInGame);
 		Assert.Same(piece, piece.transform.parent.GetComponent<Q_ID>().mark);
 	}
+
+	[Fact]
+	public void EachCellIsLinkedToItsNeighboursAndToNullOffTheBoard()
+	{
+		general game = Program.Board(5);
+		Engine.Frame();
+		GameObject Cell(int row, int col) => row < 0 || row > 4 || col < 0 || col > 4 ? null : game.marks[row, col];
+		for (int row = 0; row < 5; row++)
+		{
+			for (int col = 0; col < 5; col++)
+			{
+				Q_ID id = game.marks[row, col].GetComponent<Q_ID>();
+				Assert.Same(Cell(row, col - 1), id.Q_Left);
+				Assert.Same(Cell(row, col + 1), id.Q_Right);
+				Assert.Same(Cell(row - 1, col), id.Q_Up);
+				Assert.Same(Cell(row + 1, col), id.Q_Down);
+			}
+		}
+	}
 }
