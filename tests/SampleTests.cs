@@ -9,27 +9,22 @@ public class SampleTests
 		while (Time.time < seconds - .001f) { Engine.Frame(); }
 	}
 
-	[Fact]
-	public void TheSphereGoesOutToXTwoAndComesBack()
+	/// <summary>The tween's value reaches far once its delay and one second have gone, and is back one second later.</summary>
+	static void GoesOutAndBack(string name, System.Func<Transform, float> value, float delay, float far)
 	{
 		Program.Sample();
-		Transform sphere = GameObject.Find("Sphere").transform;
-		RunUntil(1.1f);
-		Assert.Equal(2, sphere.position.x, .01);
-		RunUntil(2.1f);
-		Assert.Equal(0, sphere.position.x, .01);
+		Transform transform = GameObject.Find(name).transform;
+		RunUntil(delay + 1);
+		Assert.Equal(far, value(transform), .01);
+		RunUntil(delay + 2);
+		Assert.Equal(0, value(transform), .01);
 	}
 
 	[Fact]
-	public void TheCubeReachesNinetyDegreesAndComesBack()
-	{
-		Program.Sample();
-		Transform cube = GameObject.Find("Cube").transform;
-		RunUntil(1.4f);
-		Assert.Equal(90, cube.eulerAngles.x, .01);
-		RunUntil(2.4f);
-		Assert.Equal(0, cube.eulerAngles.x, .01);
-	}
+	public void TheSphereGoesOutToXTwoAndComesBack() => GoesOutAndBack("Sphere", sphere => sphere.position.x, .1f, 2);
+
+	[Fact]
+	public void TheCubeReachesNinetyDegreesAndComesBack() => GoesOutAndBack("Cube", cube => cube.eulerAngles.x, .4f, 90);
 
 	[Fact]
 	public void SampleInfoDrawsItsTextsAndButtonAndAClickOpensTheAddress()
