@@ -122,7 +122,7 @@ public static class Program
 	}
 
 	/// <summary>Row 0 on top: a piece is its colour's initial in capitals, an empty corner its colour's in lower case.</summary>
-	public static string Show(general game)
+	static string Show(general game)
 	{
 		StringBuilder text = new StringBuilder();
 		for (int row = 0; row < game.GridSize; row++)

@@ -249,7 +249,7 @@ namespace UnityEngine
 			while ((fresh = Live(false)).Count > 0)
 			{
 				foreach (Component component in fresh.Where(c => !c.awoken)) { component.awoken = true; Call(component, "Awake"); }
-				foreach (Component component in fresh.Where(c => !c.started)) { component.started = true; Call(component, "Start"); }
+				foreach (Component component in fresh) { component.started = true; Call(component, "Start"); }
 			}
 			foreach (Component component in Live(true)) { Call(component, "Update"); }
 			foreach (var waiting in routines.ToList())

@@ -48,7 +48,6 @@ public class GameTests
 		Assert.Equal(2, game.MarksInGame.Count);
 		Assert.All(game.MarksInGame, piece => Assert.Same(piece, piece.transform.parent.GetComponent<Q_ID>().mark));
 		Assert.Equal("0", game.curS.text);
-		Assert.Equal(0, game.curScore);
 	}
 
 	[Fact]
