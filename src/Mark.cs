@@ -4,15 +4,17 @@ using System.Collections;
 public class Mark : MonoBehaviour
 {
 	public string col;
+	bool leaving;
 
 	/// <summary>
 	/// Called after moves; a piece vanishes only when its col string equals the colorDestroy of the
-	/// cell it is parented to.
+	/// cell it is parented to, and starts to vanish only once however often it is checked.
 	/// </summary>
 	public void Check()
 	{
 
-		if (col == transform.parent.GetComponent<Q_ID>().colorDestroy) {
+		if (!leaving && col == transform.parent.GetComponent<Q_ID>().colorDestroy) {
+			leaving = true;
 		
 			iTween.ScaleTo (gameObject, Vector3.zero, .4f);
 		

@@ -42,8 +42,10 @@ namespace UnityEngine
 			return copy.transform;
 		}
 
-		/// <summary>Takes an object out of the scene, or a component off its object, at once.</summary>
-		public static void Destroy(Object target)
+		/// <summary>Takes an object out of the scene, or a component off its object, at the end of the frame, as the engine does.</summary>
+		public static void Destroy(Object target) => Engine.doomed.Add(target);
+
+		internal static void Remove(Object target)
 		{
 			target.destroyed = true;
 			if (target is GameObject gameObject)
@@ -219,6 +221,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static readonly List<Object> doomed = new List<Object>();
 		static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame, float at)> routines = new List<(MonoBehaviour, IEnumerator, int, float)>();
 		static readonly Dictionary<(System.Type, string), MethodInfo> methods = new Dictionary<(System.Type, string), MethodInfo>();
 		static int frames;
@@ -228,6 +231,7 @@ namespace UnityEngine
 		{
 			objects.Clear();
 			keys.Clear();
+			doomed.Clear();
 			routines.Clear();
 			frames = 0;
 			Time.time = 0;
@@ -240,7 +244,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// One frame: Awake on each new component, then Start, then Update on the live ones, then the
-		/// coroutines whose wait has passed, then OnGUI.
+		/// coroutines whose wait has passed, then the objects destroyed so far go, then OnGUI.
 		/// </summary>
 		public static void Frame()
 		{
@@ -260,6 +264,8 @@ namespace UnityEngine
 					Resume(waiting.owner, waiting.routine);
 				}
 			}
+			doomed.ForEach(Object.Remove);
+			doomed.Clear();
 			GUILayout.Pass(Live(true));
 			keys.Clear();
 			frames++;
