@@ -96,7 +96,7 @@ public class general : MonoBehaviour
 			pos2.y += 1.605119f;
 		}
 		
-		if (markTransForm1 == markTransForm2)
+		while (markTransForm1 == markTransForm2)
 		{
 			ran1 = Random.Range (0, GridSize);
 			ran2 = Random.Range (0, GridSize);
@@ -135,28 +135,28 @@ public class general : MonoBehaviour
 	void OnSwipeRight()
 	{
 		// Only an idle direction accepts a swipe, so extra swipes during a move are ignored.
-		if (doCountR > 0){
+		if (doCountR > 1){
 			doCountR = 0;
 			}
 	}
 
 	void OnSwipeLeft()
 	{
-		if (doCountL > 0){
+		if (doCountL > 1){
 			doCountL = 0;
 		}
 	}
 
 	void OnSwipeUp()
 	{
-		if (doCountU > 0){
+		if (doCountU > 1){
 			doCountU = 0;
 		}
 	}
 	
 	void OnSwipeDown()
 	{
-		if (doCountD > 0){
+		if (doCountD > 1){
 			doCountD = 0;
 		}
 	}
@@ -229,10 +229,10 @@ public class general : MonoBehaviour
 	void Update ()
 	{
 
-		if (Input.GetKeyDown(KeyCode.W) && doCountU > 0){doCountU = 0;}
-		if (Input.GetKeyDown(KeyCode.A) && doCountL > 0){doCountL = 0;}
-		if (Input.GetKeyDown(KeyCode.S) && doCountD > 0){doCountD = 0;}
-		if (Input.GetKeyDown(KeyCode.D) && doCountR > 0){doCountR = 0;}
+		if (Input.GetKeyDown(KeyCode.W) && doCountU > 1){doCountU = 0;}
+		if (Input.GetKeyDown(KeyCode.A) && doCountL > 1){doCountL = 0;}
+		if (Input.GetKeyDown(KeyCode.S) && doCountD > 1){doCountD = 0;}
+		if (Input.GetKeyDown(KeyCode.D) && doCountR > 1){doCountR = 0;}
 		
 		// An empty board always gets a new piece.
 		if (MarksInGame.Count == 0)

@@ -85,7 +85,7 @@ public class general1 : MonoBehaviour {
 		Transform ColMark = ColorMarkPrefabs[Random.Range(0, 4)];
 		Transform ColMark2 = ColorMarkPrefabs[Random.Range(0, 4)];
 
-		// A single retry if both picks hit the same cell. The new pick is not checked again.
+		// A single retry if both picks hit the same cell. The new pick is checked again below.
 		if(pos1 == pos2){
 			a2 = Random.Range(0, 4);
 			b2 = Random.Range(0, 4);
@@ -93,9 +93,9 @@ public class general1 : MonoBehaviour {
 				pos2 = mark2.position;
 				pos2.y += 1.605119f;
 		}
-		// Compares the cell transforms rather than positions. It rerolls the first piece only if
-		// the two still share a cell.
-		if(mark1 == mark2){
+		// Compares the cell transforms rather than positions. It rerolls the first piece for as
+		// long as the two still share a cell.
+		while(mark1 == mark2){
 			a1 = Random.Range(0, 4);
 			b1 = Random.Range(0, 4);
 			mark1 = marks[a1,b1].transform;
@@ -122,27 +122,27 @@ public class general1 : MonoBehaviour {
 	}
 
 	void OnSwipeRight(){
-		// Ignored while this direction's counter is already 0, meaning a pass is pending. Any
-		// value above 0 restarts the pass, including 1, which is the value just before the spawn.
-		if(doCountR > 0){
+		// Ignored while this direction's counter is 0, meaning a pass is pending, or 1, the value
+		// just before the spawn. Only the idle value 6 starts a pass.
+		if(doCountR > 1){
 			doCountR = 0;
 		}
 	}
 
 	void OnSwipeLeft(){
-		if(doCountL > 0){
+		if(doCountL > 1){
 			doCountL = 0;
 		}
 	}
 
 	void OnSwipeUp(){
-		if(doCountU > 0){
+		if(doCountU > 1){
 			doCountU = 0;
 		}
 	}
 
 	void OnSwipeDown(){
-		if(doCountD > 0){
+		if(doCountD > 1){
 			doCountD = 0;
 		}
 	}
