@@ -238,183 +238,183 @@ public class general1 : MonoBehaviour {
 				foreach(GameObject mark in MarksInGame){
 				// The piece's parent cell gives its current row and column. This is read once per
 				// piece, so a piece moves at most one cell per pass.
-				Q_ID pos = mark.transform.parent.GetComponent<Q_ID>();
+				Q_ID q = mark.transform.parent.GetComponent<Q_ID>();
 					// Pieces are visited in MarksInGame order, not board order. A piece behind one
 					// that already moved this pass can move into the freed cell, but one visited
 					// earlier cannot follow.
-					if(pos.id_Row == 0){
-						if(pos.id_Col == 0 && marks[1,0].GetComponent<Q_ID>().mark == null){
+					if(q.id_Row == 0){
+						if(q.id_Col == 0 && marks[1,0].GetComponent<Q_ID>().mark == null){
 							// Order of updates for one move: free the old cell, reparent, claim
 							// the new cell, then animate. Occupancy changes at once, while the
 							// tween is still running.
-							pos.mark = null;
+							q.mark = null;
 							mark.transform.parent = marks[1,0].transform;
 							marks[1,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,0].transform.position;
+							Vector3 pos = marks[1,0].transform.position;
 							// Keeps the piece's own height and takes only the horizontal position
 							// of the target cell.
-							pos1.y = mark.transform.position.y;
+							pos.y = mark.transform.position.y;
 							// The tween takes "speed" seconds. A new pass can start on the next
 							// swipe before it finishes, because occupancy is already updated.
-							iTween.MoveTo(mark, pos1, speed);
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,1].transform;
 							marks[1,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[1,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[1,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,2].transform;
 							marks[1,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[1,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[1,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,3].transform;
 							marks[1,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[1,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[1,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,4].transform;
 							marks[1,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Row == 1){
-						if(pos.id_Col == 0 && marks[2,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Row == 1){
+						if(q.id_Col == 0 && marks[2,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,0].transform;
 							marks[2,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[2,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[2,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,1].transform;
 							marks[2,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,2].transform;
 							marks[2,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[2,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[2,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,3].transform;
 							marks[2,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[2,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[2,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,4].transform;
 							marks[2,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Row == 2){
-						if(pos.id_Col == 0 && marks[3,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Row == 2){
+						if(q.id_Col == 0 && marks[3,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,0].transform;
 							marks[3,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[3,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[3,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,1].transform;
 							marks[3,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[3,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[3,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,2].transform;
 							marks[3,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,3].transform;
 							marks[3,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[3,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[3,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,4].transform;
 							marks[3,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Row == 3){
-						if(pos.id_Col == 0 && marks[4,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Row == 3){
+						if(q.id_Col == 0 && marks[4,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,0].transform;
 							marks[4,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[4,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[4,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,1].transform;
 							marks[4,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[4,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[4,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,2].transform;
 							marks[4,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[4,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[4,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,3].transform;
 							marks[4,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[4,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[4,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,4].transform;
 							marks[4,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
 				}
@@ -429,173 +429,173 @@ public class general1 : MonoBehaviour {
 			// column, if that cell is free. Row 0 never moves.
 			if(doCountU < 1){	
 				foreach(GameObject mark in MarksInGame){
-					Q_ID pos = mark.transform.parent.GetComponent<Q_ID>();
-					if(pos.id_Row == 1){
-						if(pos.id_Col == 0 && marks[0,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					Q_ID q = mark.transform.parent.GetComponent<Q_ID>();
+					if(q.id_Row == 1){
+						if(q.id_Col == 0 && marks[0,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,0].transform;
 							marks[0,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[0,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[0,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,1].transform;
 							marks[0,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[0,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[0,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,2].transform;
 							marks[0,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[0,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[0,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,3].transform;
 							marks[0,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[0,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[0,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,4].transform;
 							marks[0,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Row == 2){
-						if(pos.id_Col == 0 && marks[1,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Row == 2){
+						if(q.id_Col == 0 && marks[1,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,0].transform;
 							marks[1,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,1].transform;
 							marks[1,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[1,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[1,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,2].transform;
 							marks[1,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[1,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[1,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,3].transform;
 							marks[1,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[1,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[1,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,4].transform;
 							marks[1,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Row == 3){
-						if(pos.id_Col == 0 && marks[2,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Row == 3){
+						if(q.id_Col == 0 && marks[2,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,0].transform;
 							marks[2,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[2,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[2,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,1].transform;
 							marks[2,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,2].transform;
 							marks[2,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[2,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[2,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,3].transform;
 							marks[2,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[2,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[2,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,4].transform;
 							marks[2,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Row == 4){
-						if(pos.id_Col == 0 && marks[3,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Row == 4){
+						if(q.id_Col == 0 && marks[3,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,0].transform;
 							marks[3,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 1 && marks[3,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 1 && marks[3,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,1].transform;
 							marks[3,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 2 && marks[3,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 2 && marks[3,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,2].transform;
 							marks[3,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,3].transform;
 							marks[3,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Col == 4 && marks[3,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Col == 4 && marks[3,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,4].transform;
 							marks[3,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
 				}
@@ -609,175 +609,175 @@ public class general1 : MonoBehaviour {
 			// row, if that cell is free. Column 0 never moves.
 			if(doCountL < 1){			
 				foreach(GameObject mark in MarksInGame){
-					Q_ID pos = mark.transform.parent.GetComponent<Q_ID>();
+					Q_ID q = mark.transform.parent.GetComponent<Q_ID>();
 					// Here the outer test is the column and the inner test is the row, the reverse
 					// of the Up and Down passes. The target is still marks[row, column - 1].
-					if(pos.id_Col == 1){
-						if(pos.id_Row == 0 && marks[0,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 1){
+						if(q.id_Row == 0 && marks[0,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,0].transform;
 							marks[0,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,0].transform;
 							marks[1,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,0].transform;
 							marks[2,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,0].transform;
 							marks[3,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,0].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,0].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,0].transform;
 							marks[4,0].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,0].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,0].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Col == 2){
-						if(pos.id_Row == 0 && marks[0,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 2){
+						if(q.id_Row == 0 && marks[0,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,1].transform;
 							marks[0,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,1].transform;
 							marks[1,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,1].transform;
 							marks[2,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,1].transform;
 							marks[3,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,1].transform;
 							marks[4,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Col == 3){
-						if(pos.id_Row == 0 && marks[0,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 3){
+						if(q.id_Row == 0 && marks[0,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,2].transform;
 							marks[0,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,2].transform;
 							marks[1,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,2].transform;
 							marks[2,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,2].transform;
 							marks[3,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,2].transform;
 							marks[4,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Col == 4){
-						if(pos.id_Row == 0 && marks[0,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 4){
+						if(q.id_Row == 0 && marks[0,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,3].transform;
 							marks[0,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,3].transform;
 							marks[1,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,3].transform;
 							marks[2,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,3].transform;
 							marks[3,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,3].transform;
 							marks[4,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
 				}
@@ -790,175 +790,175 @@ public class general1 : MonoBehaviour {
 			// row, if that cell is free. Column 4 never moves.
 			if(doCountR < 1){			
 			foreach(GameObject mark in MarksInGame){
-				Q_ID pos = mark.transform.parent.GetComponent<Q_ID>();
-					// Only one inner branch can match per piece, because pos is not reassigned
+				Q_ID q = mark.transform.parent.GetComponent<Q_ID>();
+					// Only one inner branch can match per piece, because q is not reassigned
 					// after the move, so a piece never moves two cells in one pass.
-					if(pos.id_Col == 0){
-						if(pos.id_Row == 0 && marks[0,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 0){
+						if(q.id_Row == 0 && marks[0,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,1].transform;
 							marks[0,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,1].transform;
 							marks[1,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,1].transform;
 							marks[2,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,1].transform;
 							marks[3,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,1].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,1].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,1].transform;
 							marks[4,1].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,1].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,1].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Col == 1){
-						if(pos.id_Row == 0 && marks[0,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 1){
+						if(q.id_Row == 0 && marks[0,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,2].transform;
 							marks[0,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,2].transform;
 							marks[1,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,2].transform;
 							marks[2,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,2].transform;
 							marks[3,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,2].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,2].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,2].transform;
 							marks[4,2].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,2].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,2].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Col == 2){
-						if(pos.id_Row == 0 && marks[0,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 2){
+						if(q.id_Row == 0 && marks[0,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,3].transform;
 							marks[0,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,3].transform;
 							marks[1,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,3].transform;
 							marks[2,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,3].transform;
 							marks[3,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,3].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,3].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,3].transform;
 							marks[4,3].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,3].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,3].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
-					if(pos.id_Col == 3){
-						if(pos.id_Row == 0 && marks[0,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+					if(q.id_Col == 3){
+						if(q.id_Row == 0 && marks[0,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[0,4].transform;
 							marks[0,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[0,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[0,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 1 && marks[1,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 1 && marks[1,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[1,4].transform;
 							marks[1,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[1,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[1,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 2 && marks[2,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 2 && marks[2,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[2,4].transform;
 							marks[2,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[2,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[2,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 3 && marks[3,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 3 && marks[3,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[3,4].transform;
 							marks[3,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[3,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[3,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
-						if(pos.id_Row == 4 && marks[4,4].GetComponent<Q_ID>().mark == null){
-							pos.mark = null;
+						if(q.id_Row == 4 && marks[4,4].GetComponent<Q_ID>().mark == null){
+							q.mark = null;
 							mark.transform.parent = marks[4,4].transform;
 							marks[4,4].GetComponent<Q_ID>().mark = mark;
-							Vector3 pos1 = marks[4,4].transform.position;
-							pos1.y = mark.transform.position.y;
-							iTween.MoveTo(mark, pos1, speed);
+							Vector3 pos = marks[4,4].transform.position;
+							pos.y = mark.transform.position.y;
+							iTween.MoveTo(mark, pos, speed);
 						}
 					}
 				}
