@@ -53,77 +53,70 @@ public class general : MonoBehaviour
 			}
 		}
 
-		int ran1 = Random.Range (0, GridSize);
-		int ran2 = Random.Range (0, GridSize);
+		int row1 = Random.Range (0, GridSize);
+		int col1 = Random.Range (0, GridSize);
 
-		Transform markTransForm1 = marks[ran1, ran2].transform;
+		Transform cell1 = marks[row1, col1].transform;
 		
-		Vector3 pos1 = markTransForm1.position;
+		Vector3 pos1 = cell1.position;
 		// Raises pieces by a fixed offset so they sit above the cell surface.
 		pos1.y += 1.605119f;
 
-		int ran3 = 0;
-		int ran4 = 0;
-		
+		int row2 = Random.Range (0, GridSize);
+		int col2 = Random.Range (0, GridSize);
 
 		
 
+		Transform cell2 = marks[row2, col2].transform;
 		
-		ran3 = Random.Range (0, GridSize);
-		ran4 = Random.Range (0, GridSize);
-
-		
-
-		Transform markTransForm2 = marks[ran3, ran4].transform;
-		
-		Vector3 pos2 = markTransForm2.position;
+		Vector3 pos2 = cell2.position;
 		pos2.y += 1.605119f;
 		
-		Transform mark1 = ColorMarkPrefabs[Random.Range(0,4)];
-		Transform mark2 = ColorMarkPrefabs[Random.Range(0,4)];
+		Transform prefab1 = ColorMarkPrefabs[Random.Range(0,4)];
+		Transform prefab2 = ColorMarkPrefabs[Random.Range(0,4)];
 
 
 		
 		// Re-rolls the second position once if both pieces landed on the same cell.
 		if (pos1 == pos2)
 		{
-			ran3 = Random.Range (0, GridSize);
-			ran4 = Random.Range (0, GridSize);
+			row2 = Random.Range (0, GridSize);
+			col2 = Random.Range (0, GridSize);
 			
-			markTransForm2 = marks[ran3, ran4].transform;
+			cell2 = marks[row2, col2].transform;
 			
-			pos2 = markTransForm2.position;
+			pos2 = cell2.position;
 			pos2.y += 1.605119f;
 		}
 		
-		while (markTransForm1 == markTransForm2)
+		while (cell1 == cell2)
 		{
-			ran1 = Random.Range (0, GridSize);
-			ran2 = Random.Range (0, GridSize);
+			row1 = Random.Range (0, GridSize);
+			col1 = Random.Range (0, GridSize);
 			
-			markTransForm1 = marks[ran1, ran2].transform;
+			cell1 = marks[row1, col1].transform;
 			
-			pos1 = markTransForm1.position;
+			pos1 = cell1.position;
 			pos1.y += 1.605119f;
 		}
 
 
-		Transform _m1 = Instantiate(mark1, pos1, rot_marks) as Transform;
-		Transform _m2 = Instantiate(mark2, pos2, rot_marks) as Transform;
+		Transform mark1 = Instantiate(prefab1, pos1, rot_marks) as Transform;
+		Transform mark2 = Instantiate(prefab2, pos2, rot_marks) as Transform;
 		
 		// Grows the piece from its prefab scale to its play scale over .4 s.
-		iTween.ScaleTo (_m1.gameObject, new Vector3(.6521039f, .6521039f, 1.63491f), .4f);
-		iTween.ScaleTo (_m2.gameObject, new Vector3(.6521039f, .6521039f, 1.63491f), .4f);
+		iTween.ScaleTo (mark1.gameObject, new Vector3(.6521039f, .6521039f, 1.63491f), .4f);
+		iTween.ScaleTo (mark2.gameObject, new Vector3(.6521039f, .6521039f, 1.63491f), .4f);
 		
 		// Parenting to the cell is how Mark and the sweeps find the cell a piece sits on.
-		_m1.transform.parent = markTransForm1;
-		_m2.transform.parent = markTransForm2;
+		mark1.transform.parent = cell1;
+		mark2.transform.parent = cell2;
 		
-		markTransForm1.GetComponent<Q_ID>().mark = _m1.gameObject;
-		markTransForm2.GetComponent<Q_ID>().mark = _m2.gameObject;
+		cell1.GetComponent<Q_ID>().mark = mark1.gameObject;
+		cell2.GetComponent<Q_ID>().mark = mark2.gameObject;
 		
-		MarksInGame.Add (_m1.gameObject);
-		MarksInGame.Add (_m2.gameObject);
+		MarksInGame.Add (mark1.gameObject);
+		MarksInGame.Add (mark2.gameObject);
 
 	}
 	
@@ -184,30 +177,30 @@ public class general : MonoBehaviour
 		doCountL = 6;
 		doCountU = 6;
 
-		int ranMr1 = Random.Range (0, GridSize);
-		int ranMr2 = Random.Range (0, GridSize);
+		int row1 = Random.Range (0, GridSize);
+		int col1 = Random.Range (0, GridSize);
 
-		Transform markTransForm1 = marks[ranMr1, ranMr2].transform;
+		Transform cell1 = marks[row1, col1].transform;
 
-		if(markTransForm1.GetComponent<Q_ID>().mark == null)
+		if(cell1.GetComponent<Q_ID>().mark == null)
 		{
 		
-			Vector3 pos1 = markTransForm1.position;
+			Vector3 pos1 = cell1.position;
 			pos1.y += 1.605119f;
 			
 			
 			
-			Transform mark1 = ColorMarkPrefabs[Random.Range(0,4)];
+			Transform prefab1 = ColorMarkPrefabs[Random.Range(0,4)];
 			
-			Transform _m1 = Instantiate(mark1, pos1, rot_marks) as Transform;
+			Transform mark1 = Instantiate(prefab1, pos1, rot_marks) as Transform;
 			
-			iTween.ScaleTo (_m1.gameObject, new Vector3(.6521039f, .6521039f, 1.63491f), .4f);
+			iTween.ScaleTo (mark1.gameObject, new Vector3(.6521039f, .6521039f, 1.63491f), .4f);
 
 			
-			_m1.transform.parent = markTransForm1;
+			mark1.transform.parent = cell1;
 			
-			markTransForm1.GetComponent<Q_ID>().mark = _m1.gameObject;
-			MarksInGame.Add (_m1.gameObject);
+			cell1.GetComponent<Q_ID>().mark = mark1.gameObject;
+			MarksInGame.Add (mark1.gameObject);
 
 		
 		foreach (GameObject _mark in MarksInGame)

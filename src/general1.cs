@@ -68,57 +68,57 @@ public class general1 : MonoBehaviour {
 
 		// Random.Range with int arguments excludes the upper bound, so these opening picks land
 		// only in rows and columns 0 to 3.
-		int a1 = Random.Range(0, 4);
-		int b1 = Random.Range(0, 4);
+		int row1 = Random.Range(0, 4);
+		int col1 = Random.Range(0, 4);
 
-		Transform mark1 = marks[a1,b1].transform;
-		Vector3 pos1 = mark1.position;
+		Transform cell1 = marks[row1,col1].transform;
+		Vector3 pos1 = cell1.position;
 		// Raises the piece above the cell surface. The slide code keeps each piece's own y, so
 		// this height lasts for the life of the piece.
 		pos1.y += 1.605119f;
-		int a2 = Random.Range(0, 4);
-		int b2 = Random.Range(0, 4);
-		Transform mark2 = marks[a2,b2].transform;
-		Vector3 pos2 = mark2.position;
+		int row2 = Random.Range(0, 4);
+		int col2 = Random.Range(0, 4);
+		Transform cell2 = marks[row2,col2].transform;
+		Vector3 pos2 = cell2.position;
 		pos2.y += 1.605119f;
 
-		Transform ColMark = ColorMarkPrefabs[Random.Range(0, 4)];
-		Transform ColMark2 = ColorMarkPrefabs[Random.Range(0, 4)];
+		Transform prefab1 = ColorMarkPrefabs[Random.Range(0, 4)];
+		Transform prefab2 = ColorMarkPrefabs[Random.Range(0, 4)];
 
 		// A single retry if both picks hit the same cell. The new pick is checked again below.
 		if(pos1 == pos2){
-			a2 = Random.Range(0, 4);
-			b2 = Random.Range(0, 4);
-				mark2 = marks[a2,b2].transform;
-				pos2 = mark2.position;
+			row2 = Random.Range(0, 4);
+			col2 = Random.Range(0, 4);
+				cell2 = marks[row2,col2].transform;
+				pos2 = cell2.position;
 				pos2.y += 1.605119f;
 		}
 		// Compares the cell transforms rather than positions. It rerolls the first piece for as
 		// long as the two still share a cell.
-		while(mark1 == mark2){
-			a1 = Random.Range(0, 4);
-			b1 = Random.Range(0, 4);
-			mark1 = marks[a1,b1].transform;
-			pos1 = mark1.position;
+		while(cell1 == cell2){
+			row1 = Random.Range(0, 4);
+			col1 = Random.Range(0, 4);
+			cell1 = marks[row1,col1].transform;
+			pos1 = cell1.position;
 			pos1.y += 1.605119f;
 		}
 
-		Transform cMark = Instantiate(ColMark, pos1, rot_marks) as Transform;
-		Transform cMark2 = Instantiate(ColMark2, pos2, rot_marks) as Transform;
+		Transform mark1 = Instantiate(prefab1, pos1, rot_marks) as Transform;
+		Transform mark2 = Instantiate(prefab2, pos2, rot_marks) as Transform;
 
 		// Grows each new piece to its board size over 0.4 seconds.
-		iTween.ScaleTo(cMark.gameObject, new Vector3(0.6521039f, 0.6521039f, 1.63491f), 0.4f);
-		iTween.ScaleTo(cMark2.gameObject, new Vector3(0.6521039f, 0.6521039f, 1.63491f), 0.4f);
+		iTween.ScaleTo(mark1.gameObject, new Vector3(0.6521039f, 0.6521039f, 1.63491f), 0.4f);
+		iTween.ScaleTo(mark2.gameObject, new Vector3(0.6521039f, 0.6521039f, 1.63491f), 0.4f);
 		// Parenting the piece to its cell is what the slide code relies on: mark.transform.parent
 		// gives the piece's current cell and its Q_ID row and column.
-		cMark.transform.parent = mark1;
-		cMark2.transform.parent = mark2;
+		mark1.transform.parent = cell1;
+		mark2.transform.parent = cell2;
 		// The cell's Q_ID.mark is the occupancy flag that slides and spawns test against null. It
 		// must stay in step with the parent set just above.
-		mark1.GetComponent<Q_ID>().mark = cMark.gameObject;
-		mark2.GetComponent<Q_ID>().mark = cMark2.gameObject;
-		MarksInGame.Add(cMark.gameObject);
-		MarksInGame.Add(cMark2.gameObject);
+		cell1.GetComponent<Q_ID>().mark = mark1.gameObject;
+		cell2.GetComponent<Q_ID>().mark = mark2.gameObject;
+		MarksInGame.Add(mark1.gameObject);
+		MarksInGame.Add(mark2.gameObject);
 	}
 
 	void OnSwipeRight(){
@@ -166,22 +166,22 @@ public class general1 : MonoBehaviour {
 		doCountU = 6;
 		
 		// Unlike Start, the range here is 0 to 4 inclusive, so any of the 25 cells can be picked.
-		int a1 = Random.Range(0, 5);
-		int b1 = Random.Range(0, 5);
+		int row1 = Random.Range(0, 5);
+		int col1 = Random.Range(0, 5);
 		
-		Transform mark1 = marks[a1,b1].transform;
+		Transform cell1 = marks[row1,col1].transform;
 		// A null mark means the cell is free. Only a free cell gets a piece; a taken cell leads to
 		// another random try.
-		if(mark1.GetComponent<Q_ID>().mark == null){
-			Vector3 pos1 = mark1.position;
+		if(cell1.GetComponent<Q_ID>().mark == null){
+			Vector3 pos1 = cell1.position;
 			pos1.y += 1.605119f;
-			Transform ColMark = ColorMarkPrefabs[Random.Range(0, 4)];
-			Transform cMark = Instantiate(ColMark, pos1, rot_marks) as Transform;
+			Transform prefab1 = ColorMarkPrefabs[Random.Range(0, 4)];
+			Transform mark1 = Instantiate(prefab1, pos1, rot_marks) as Transform;
 			
-			iTween.ScaleTo(cMark.gameObject, new Vector3(0.6521039f, 0.6521039f, 1.63491f), 0.4f);
-			cMark.transform.parent = mark1;
-			mark1.GetComponent<Q_ID>().mark = cMark.gameObject;
-			MarksInGame.Add(cMark.gameObject);
+			iTween.ScaleTo(mark1.gameObject, new Vector3(0.6521039f, 0.6521039f, 1.63491f), 0.4f);
+			mark1.transform.parent = cell1;
+			cell1.GetComponent<Q_ID>().mark = mark1.gameObject;
+			MarksInGame.Add(mark1.gameObject);
 
 			// Check runs again after the new piece is in the list, so the new piece is included.
 			foreach(GameObject mark in MarksInGame){
